@@ -1,0 +1,121 @@
+using EAD_TERM_PROJECT_SECOND_EVALUATION.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
+{
+    public class CustomerController : Controller
+    {
+        // GET: Customer
+        private IStore repo;
+        public CustomerController(IStore u)
+        {
+            repo = u;
+        }
+        public ActionResult Index()
+        {
+            return View();
+        }
+        public ActionResult Main()
+        {
+            return View();
+        }
+        public ActionResult Contact()
+        {
+            return View();
+        }
+        public ActionResult Search1()
+        {
+            return View();
+        }
+        [HttpPost]
+        public ActionResult Search2(Product p)
+        {
+            using (Database1Entities2 dbModel = new Database1Entities2())
+            {
+                dbModel.Configuration.LazyLoadingEnabled = false;
+                List<Product> products = new List<Product>();
+                var v = dbModel.Products.Where(x => x.ProductName.Contains(p.ProductName));
+               foreach (Product a in v)
+                {
+                    products.Add(a);
+                }
+
+                return View(products);
+            }
+            
+        }
+
+        [HttpGet]
+        public JsonResult Search()
+        {
+            string _search = Request["search"];
+
+            List<Product> p = repo.search(_search);
+            return Json(p, JsonRequestBehavior.AllowGet);
+        }
+        public ActionResult Search3()
+        {
+            string _search = Request["search"];
+
+            List<Product> p = repo.search(_search);
+            return View(p);
+        }
+        public ActionResult Contact1()
+        {
+            return View();
+        }
+        public ActionResult UpdateCustomerProfile()
+        {
+            return View();
+        }
+        public ActionResult UpdateCustomerProfile1(int id)
+        {
+            Database1Entities2 d = new Database1Entities2();
+            Customer c = d.Customers.First(x => x.Id == id);
+            c.UserName = Request["UserName"];
+            c.Password = Request["Password"];
+            c.Name = Request["Name"];
+            c.Cnic = Request["Cnic"];
+            c.Country = Request["Country"];
+            c.CellNo = Request["CellNo"];
+            d.SaveChanges();
+            return View("Main");
+        }
+        public ActionResult ProductsPage()
+        {
+            
+            var products = repo.allProducts();
+            
+            ViewBag.x = products;
+            return View();
+        }
+        public ActionResult Lights()
+        {
+            var l = repo.Light();
+            ViewBag.x = l;
+            return View();
+        }
+        public ActionResult Fans()
+        {
+            var l = repo.Fan();
+            ViewBag.x = l;
+            return View();
+        }
+        public ActionResult Lamps()
+        {
+            var l = repo.Lamp();
+            ViewBag.x = l;
+            return View();
+        }
+        public ActionResult Irons()
+        {
+            var l = repo.Iron();
+            ViewBag.x = l;
+            return View();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using EAD_TERM_PROJECT_SECOND_EVALUATION.Models;
+using System;
+using System.Collections.Generic;
+using System.Web;
+
+
+
+
+namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
+{
+    public interface IStore
+    {
+        bool add(Customer c);
+        bool adminLogin(Admin a);
+        List<Product> allProducts();
+        List<Product> Light();
+        void upload(Product p);
+        List<Product> Fan();
+        List<Product> Lamp();
+        List<Product> Iron();
+        List<Admin> abc();
+        List<Product> search(String n);
+    }
+}
