@@ -59,7 +59,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
                 var file = Request.Files[i];
                 string fileName = Path.GetFileName(file.FileName);
 
-                file.SaveAs(Server.MapPath("~\\image\\" + fileName));
+                file.SaveAs(Server.MapPath("~/image/" + fileName));
                 p.Image = fileName;
             }
             repo.upload(p);
