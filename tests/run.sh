@@ -11,7 +11,7 @@ finish() {
     [ -f $T/kept.sqlite ] && mv $T/kept.sqlite $DB
 }
 trap finish EXIT
-for i in $(seq 120); do curl -sf $B/ > /dev/null && break; sleep 1; done
+for i in $(seq 300); do curl -sf $B/ > /dev/null && break; sleep 1; done
 
 check() { if eval "$2" > /dev/null; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAIL: $1"; fi; }
 get() { curl -s -b $T/c -c $T/c "$B/$@"; }
