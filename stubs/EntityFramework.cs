@@ -120,17 +120,27 @@ namespace System.Data.Entity
             var call = e as MethodCallExpression;
             if (call != null && call.Method.Name == "Contains")
             {
-                var text = (string)Expression.Lambda(call.Arguments[0]).Compile().DynamicInvoke();
+                var text = (string)Evaluate(call.Arguments[0]);
                 var pattern = text == null ? null : "%" + text.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%";
-                return Sql(call.Object, command) + " LIKE " + Sql(Expression.Constant(pattern), command) + " ESCAPE '\\'";
+                return Sql(call.Object, command) + " LIKE " + Parameter(pattern, command) + " ESCAPE '\\'";
             }
             if (call != null)
                 return "(" + Sql(call.Object, command) + " = " + Sql(call.Arguments[0], command) + ")";
             var member = e as MemberExpression;
             if (member != null && member.Expression is ParameterExpression)
                 return member.Member.Name;
+            return Parameter(Evaluate(e), command);
+        }
+
+        private static object Evaluate(Expression e)
+        {
+            return Expression.Lambda(e).Compile().DynamicInvoke();
+        }
+
+        private static string Parameter(object value, SqliteCommand command)
+        {
             var name = "@p" + command.Parameters.Count;
-            command.Parameters.AddWithValue(name, Expression.Lambda(e).Compile().DynamicInvoke() ?? DBNull.Value);
+            command.Parameters.AddWithValue(name, value ?? DBNull.Value);
             return name;
         }
 
