@@ -38,9 +38,8 @@ check "admin login and wrong password" '
 check "admin pages and se" 'get Admin/Index | grep Admin/se && get Admin/AdminDashBoard | grep Admin/DeleteProduct && get Admin/se | grep "<li>andy" && get Admin/se | grep "<li>admin"'
 
 head -c 300 /dev/urandom > $T/test-lamp.png
-get Admin/FileUploading | grep -q multipart/form-data
 for p in "Desk Lamp:lamp" "Ceiling Fan:fan"; do get Admin/FileUploading -F "ProductName=${p%:*}" -F ProductType=${p#*:} -F file=@$T/test-lamp.png\;filename=test-${p#*:}.png; done > /dev/null
-check "upload saves file and product" 'cmp src/image/test-lamp.png $T/test-lamp.png && get image/test-fan.png | cmp - $T/test-lamp.png &&
+check "upload form, file and product" 'get Admin/FileUploading | grep multipart/form-data && cmp src/image/test-lamp.png $T/test-lamp.png && get image/test-fan.png | cmp - $T/test-lamp.png &&
     [ "$(sql "SELECT ProductName, Image FROM Products WHERE ProductType = '\''fan'\''")" = "Ceiling Fan|test-fan.png" ]'
 check "catalogue and categories with an empty product" '
     get Customer/ProductsPage | grep "Desk Lamp" && get Customer/ProductsPage | grep "/image/test-fan.png" &&
