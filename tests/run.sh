@@ -38,13 +38,13 @@ check "admin login and wrong password" '
 check "admin pages and se" 'get Admin/Index | grep Admin/se && get Admin/AdminDashBoard | grep Admin/DeleteProduct && get Admin/se | grep "<li>andy" && get Admin/se | grep "<li>admin"'
 
 head -c 300 /dev/urandom > $T/test-lamp.png
-for p in "Desk Lamp:lamp" "Ceiling Fan:fan"; do get Admin/FileUploading -F "ProductName=${p%:*}" -F ProductType=${p#*:} -F file=@$T/test-lamp.png\;filename=test-${p#*:}.png; done > /dev/null
+for p in "Desk Lamp:lamp" "Ceiling Fan:fan" "Wall Light:light"; do get Admin/FileUploading -F "ProductName=${p%:*}" -F ProductType=${p#*:} -F file=@$T/test-lamp.png\;filename=test-${p#*:}.png; done > /dev/null
 check "upload form, file and product" 'get Admin/FileUploading | grep multipart/form-data && cmp src/image/test-lamp.png $T/test-lamp.png && get image/test-fan.png | cmp - $T/test-lamp.png &&
     [ "$(sql "SELECT ProductName, Image FROM Products WHERE ProductType = '\''fan'\''")" = "Ceiling Fan|test-fan.png" ]'
 check "catalogue and categories with an empty product" '
-    get Customer/ProductsPage | grep "Desk Lamp" && get Customer/ProductsPage | grep "/image/test-fan.png" &&
+    get Customer/ProductsPage | grep "Desk Lamp" && get Customer/ProductsPage | grep "/image/test-fan.png" && get Customer/ProductsPage | grep "Wall Light" &&
     get Customer/Lamps | grep "Desk Lamp" && ! get Customer/Lamps | grep Fan && get Customer/Fans | grep "Ceiling Fan" &&
-    ! get Customer/Fans | grep Lamp && ! get Customer/Lights | grep "<li" && ! get Customer/Irons | grep "<li"'
+    ! get Customer/Fans | grep Lamp && get Customer/Lights | grep "Wall Light" && ! get Customer/Lights | grep Lamp && ! get Customer/Irons | grep "<li"'
 check "search form, Search2, Search3, JSON and no match" '
     get Customer/Search1 | grep "action=\"/Customer/Search2\"" && get Customer/Search2 -d ProductName=desk | grep "Desk Lamp" &&
     ! get Customer/Search2 -d ProductName=desk | grep Fan && get "Customer/Search3?search=Fan" | grep "Ceiling Fan" &&

@@ -68,7 +68,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
         {
            using( Database1Entities2 db = new Database1Entities2())
             {
-                var record = db.Products.Where(c => c.ProductType.Contains("a"));
+                var record = db.Products.Where(c => true);
                 List<Product> l = new List<Product>();
 
                 foreach (var item in record)
