@@ -7,7 +7,7 @@ B=http://127.0.0.1:$PORT DB=src/App_Data/Database1.sqlite T=$(mktemp -d) pass=0 
 setsid ./start.sh > $T/site.log 2>&1 &
 SITE=$!
 finish() {
-    kill -- -$SITE; wait; rm -f $DB src/image/test-*.png
+    kill -- -$SITE; wait; rm -f $DB src/image/test-*
     [ -f $T/kept.sqlite ] && mv $T/kept.sqlite $DB
 }
 trap finish EXIT
@@ -39,9 +39,12 @@ check "admin pages and se" 'get Admin/Index | grep Admin/se && get Admin/AdminDa
 
 head -c 300 /dev/urandom > $T/test-lamp.png
 for p in "Desk Lamp:lamp" "Ceiling Fan:fan" "Wall Light:light"; do get Admin/FileUploading -F "ProductName=${p%:*}" -F ProductType=${p#*:} -F file=@$T/test-lamp.png\;filename=test-${p#*:}.png; done > /dev/null
-check "upload form, file and product" 'get Admin/FileUploading | grep multipart/form-data && cmp src/image/test-lamp.png $T/test-lamp.png && get image/test-fan.png | cmp - $T/test-lamp.png &&
-    [ "$(sql "SELECT ProductName, Image FROM Products WHERE ProductType = '\''fan'\''")" = "Ceiling Fan|test-fan.png" ]'
-check "catalogue and categories with an empty product" '
+check "upload form, file and product; none without admin login, for a non-image file or on opening the form" 'get Admin/FileUploading | grep multipart/form-data && cmp src/image/test-lamp.png $T/test-lamp.png && get image/test-fan.png | cmp - $T/test-lamp.png &&
+    [ "$(sql "SELECT ProductName, Image FROM Products WHERE ProductType = '\''fan'\''")" = "Ceiling Fan|test-fan.png" ] &&
+    [ "$(curl -s -o /dev/null -w "%{redirect_url}" -F ProductName=Iron -F file=@$T/test-lamp.png\;filename=test-iron.png $B/Admin/FileUploading)" = $B/Admin/AdminLogin ] &&
+    get Admin/FileUploading -F ProductName=Note -F file=@$T/test-lamp.png\;filename=test-note.txt | grep multipart/form-data &&
+    [ ! -e src/image/test-note.txt ] && [ ! -e src/image/test-iron.png ] && [ "$(sql "SELECT COUNT(*) FROM Products")" = 3 ]'
+check "catalogue and categories" '
     get Customer/ProductsPage | grep "Desk Lamp" && get Customer/ProductsPage | grep "/image/test-fan.png" && get Customer/ProductsPage | grep "Wall Light" &&
     get Customer/Lamps | grep "Desk Lamp" && ! get Customer/Lamps | grep Fan && get Customer/Fans | grep "Ceiling Fan" &&
     ! get Customer/Fans | grep Lamp && get Customer/Lights | grep "Wall Light" && ! get Customer/Lights | grep Lamp && ! get Customer/Irons | grep "<li"'
@@ -57,7 +60,8 @@ check "profile update" 'get Customer/UpdateCustomerProfile | grep "name=\"CellNo
     [ "$(sql "SELECT * FROM Customers WHERE Id = $id")" = "$id|sara2|p2|Sara|42|UK|77" ] && [ "$(sql "SELECT Name FROM Customers WHERE UserName = '\''ali'\''")" = N ]'
 
 fan=$(sql "SELECT ProductId FROM Products WHERE ProductType = 'fan'")
-check "delete product" 'get Admin/DeleteProduct | grep ProductId && get Admin/DeleteProduct1 -d ProductId=$fan | grep "Add product" &&
+check "delete product, not without admin login" 'get Admin/DeleteProduct | grep ProductId &&
+    [ "$(curl -s -o /dev/null -w "%{redirect_url}" -d ProductId=$fan $B/Admin/DeleteProduct1)" = $B/Admin/AdminLogin ] && get Customer/Fans | grep "Ceiling Fan" && get Admin/DeleteProduct1 -d ProductId=$fan | grep "Add product" &&
     ! get Customer/ProductsPage | grep Fan && get Customer/ProductsPage | grep "Desk Lamp"'
 check "error page for an unknown product" 'get Admin/DeleteProduct1 -d ProductId=999 | grep "An error occurred"'
 

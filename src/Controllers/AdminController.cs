@@ -32,6 +32,10 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         [HttpPost]
         public ActionResult DeleteProduct1(Product p)
         {
+            if (Session["admin"] == null)
+            {
+                return Redirect("AdminLogin");
+            }
             int id = int.Parse(Request["ProductId"]);
             Database1Entities2 d = new Database1Entities2();
             Product p1 = d.Products.First(x => x.ProductId == id);
@@ -44,6 +48,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         {
             if (repo.adminLogin(a))
             {
+                Session["admin"] = a.UserName;
                 return Redirect("/Admin/FileUploading");
             }
             return Redirect("AdminLogin");
@@ -54,15 +59,26 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         }
         public ActionResult FileUploading(Product p)
         {
+            if (Session["admin"] == null)
+            {
+                return Redirect("AdminLogin");
+            }
             for(int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i];
                 string fileName = Path.GetFileName(file.FileName);
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension(fileName).ToLower()))
+                {
+                    return View();
+                }
 
                 file.SaveAs(Server.MapPath("~/image/" + fileName));
                 p.Image = fileName;
             }
-            repo.upload(p);
+            if (Request.HttpMethod == "POST")
+            {
+                repo.upload(p);
+            }
 
             return View();
         }
