@@ -25,7 +25,7 @@ check "sign-up saves customers and goes to Login" '[ "$(sql "SELECT UserName FRO
 check "username check" '[ "$(get "Home/CheckUserName?Username=sara")$(get "Home/CheckUserName?Username=zoe")" = truefalse ]'
 
 check "customer login, wrong password, unknown user, logout" '
-    [ "$(goes -d "UserName=ali&Password=pw-sara" $B/Home/Login)" = $B/Home/Login ] &&
+    [ "$(goes -d "UserName=ali&Password=pw-sara" $B/Home/Login)" = $B/Home/Login ] && ! get Customer/Main | grep "Welcome ali" &&
     [ "$(goes -d "UserName=zoe&Password=pw-ali" $B/Home/Login)" = $B/Home/Login ] &&
     [ "$(goes -d "UserName=ali&Password=pw-ali" $B/Home/Login)" = $B/Customer/Main ] &&
     get Customer/Main | grep "Welcome ali" && get Home/Login && ! get Customer/Main | grep "Welcome ali"'
@@ -55,8 +55,9 @@ check "search form, Search2, Search3, JSON and no match" '
     get "Customer/Search?search=Lamp" | grep "\"ProductType\":\"lamp\""'
 
 id=$(sql "SELECT Id FROM Customers WHERE UserName = 'sara'")
-check "profile update" 'get Customer/UpdateCustomerProfile | grep "name=\"CellNo\"" &&
-    get Customer/UpdateCustomerProfile1 -d "Id=$id&UserName=sara2&Password=p2&Name=Sara&Cnic=42&Country=UK&CellNo=77" | grep Welcome &&
+check "profile update, of the logged-in customer only" 'get Customer/UpdateCustomerProfile | grep "name=\"CellNo\"" && goes -d "UserName=sara&Password=pw-sara" $B/Home/Login &&
+    get Customer/UpdateCustomerProfile1 -d "Id=$id&UserName=sara2&Password=p2&Name=Sara&Cnic=42&Country=UK&CellNo=77" | grep "Welcome sara2" &&
+    get Customer/UpdateCustomerProfile1 -d "Id=$((id - 1))&UserName=ali&Password=p2&Name=Sara&Cnic=42&Country=UK&CellNo=77" | grep "An error occurred" &&
     [ "$(sql "SELECT * FROM Customers WHERE Id = $id")" = "$id|sara2|p2|Sara|42|UK|77" ] && [ "$(sql "SELECT Name FROM Customers WHERE UserName = '\''ali'\''")" = N ]'
 
 fan=$(sql "SELECT ProductId FROM Products WHERE ProductType = 'fan'")

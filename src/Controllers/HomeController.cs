@@ -28,9 +28,9 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         [HttpPost]
         public ActionResult Login(Customer c)
         {
-            Session["user"] = c.UserName;
             if (repo.add(c))
             {
+                Session["user"] = c.UserName;
                 return Redirect("/Customer/Main");
             }
             return Redirect("Login");
