@@ -37,11 +37,13 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
                 return Redirect("AdminLogin");
             }
             int id = int.Parse(Request["ProductId"]);
-            Database1Entities2 d = new Database1Entities2();
-            Product p1 = d.Products.First(x => x.ProductId == id);
-            d.Products.Remove(p1);
-            d.SaveChanges();
-            return View("FileUploading");
+            using (Database1Entities2 d = new Database1Entities2())
+            {
+                Product p1 = d.Products.First(x => x.ProductId == id);
+                d.Products.Remove(p1);
+                d.SaveChanges();
+                return View("FileUploading");
+            }
         }
         [HttpPost]
         public ActionResult AdminLogin(Admin a)

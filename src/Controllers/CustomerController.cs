@@ -75,17 +75,19 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         public ActionResult UpdateCustomerProfile1(int id)
         {
             string user = (string)Session["user"];
-            Database1Entities2 d = new Database1Entities2();
-            Customer c = d.Customers.First(x => x.Id == id && x.UserName.Equals(user));
-            c.UserName = Request["UserName"];
-            c.Password = Request["Password"];
-            c.Name = Request["Name"];
-            c.Cnic = Request["Cnic"];
-            c.Country = Request["Country"];
-            c.CellNo = Request["CellNo"];
-            d.SaveChanges();
-            Session["user"] = c.UserName;
-            return View("Main");
+            using (Database1Entities2 d = new Database1Entities2())
+            {
+                Customer c = d.Customers.First(x => x.Id == id && x.UserName.Equals(user));
+                c.UserName = Request["UserName"];
+                c.Password = Request["Password"];
+                c.Name = Request["Name"];
+                c.Cnic = Request["Cnic"];
+                c.Country = Request["Country"];
+                c.CellNo = Request["CellNo"];
+                d.SaveChanges();
+                Session["user"] = c.UserName;
+                return View("Main");
+            }
         }
         public ActionResult ProductsPage()
         {

@@ -41,17 +41,19 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         }
         public JsonResult CheckUserName()
         {
-            Database1Entities2 d2 = new Database1Entities2();
-            var val = Request["Username"];
-
-            bool result = d2.Customers.Any(x => x.UserName.Equals(val));
-
-            if (result)
+            using (Database1Entities2 d2 = new Database1Entities2())
             {
-                return Json(true, JsonRequestBehavior.AllowGet);
-            }
+                var val = Request["Username"];
 
-            return Json(false, JsonRequestBehavior.AllowGet);
+                bool result = d2.Customers.Any(x => x.UserName.Equals(val));
+
+                if (result)
+                {
+                    return Json(true, JsonRequestBehavior.AllowGet);
+                }
+
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
         }
 
         [HttpPost]
@@ -59,9 +61,11 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         {
             if (ModelState.IsValid)
             {
-                Database1Entities2 d = new Database1Entities2();
-                d.Customers.Add(c);
-                d.SaveChanges();
+                using (Database1Entities2 d = new Database1Entities2())
+                {
+                    d.Customers.Add(c);
+                    d.SaveChanges();
+                }
 
                 return RedirectToAction("Login");
             }
