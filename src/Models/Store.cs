@@ -46,12 +46,12 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
         {
             using(Database1Entities2 db = new Database1Entities2())
             {
-                bool customerName = db.Admins.Any(x => x.UserName.Equals(a.UserName));//will give true false//
-                if(customerName==true)
+                bool adminName = db.Admins.Any(x => x.UserName.Equals(a.UserName));//will give true false//
+                if(adminName==true)
                 {
-                    bool customerPass = db.Admins.Any(x => x.UserName.Equals(a.UserName) && x.Password.Equals(a.Password));
+                    bool adminPass = db.Admins.Any(x => x.UserName.Equals(a.UserName) && x.Password.Equals(a.Password));
 
-                    if (customerPass == true)
+                    if (adminPass == true)
                     {
                         return true;
                     }
