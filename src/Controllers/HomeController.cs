@@ -28,7 +28,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         [HttpPost]
         public ActionResult Login(Customer c)
         {
-            if (repo.add(c))
+            if (repo.customerLogin(c))
             {
                 Session["user"] = c.UserName;
                 return Redirect("/Customer/Main");

@@ -10,7 +10,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
 {
     public interface IStore
     {
-        bool add(Customer c);
+        bool customerLogin(Customer c);
         bool adminLogin(Admin a);
         List<Product> allProducts();
         List<Product> Light();

@@ -10,7 +10,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
     public class Store:IStore
     {
         //CUSTOMER STORE INTEGRATION//
-        public bool add(Customer c)
+        public bool customerLogin(Customer c)
         {
 
             using (Database1Entities2 db = new Database1Entities2())
