@@ -86,8 +86,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         }
         public ActionResult se()
         {
-            var a = repo.abc();
-            ViewBag.Category = a;
+            ViewBag.Admins = repo.admins();
 
             return View();
         }

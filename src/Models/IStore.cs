@@ -18,7 +18,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
         List<Product> Fan();
         List<Product> Lamp();
         List<Product> Iron();
-        List<Admin> abc();
+        List<Admin> admins();
         List<Product> search(String n);
     }
 }

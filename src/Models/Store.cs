@@ -151,7 +151,7 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
             }
         }
 
-        public List<Admin> abc()
+        public List<Admin> admins()
         {
             using (Database1Entities2 db = new Database1Entities2())
             {
