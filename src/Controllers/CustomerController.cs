@@ -92,33 +92,27 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
         public ActionResult ProductsPage()
         {
             
-            var products = repo.allProducts();
-            
-            ViewBag.x = products;
+            ViewBag.Products = repo.allProducts();
             return View();
         }
         public ActionResult Lights()
         {
-            var l = repo.Light();
-            ViewBag.x = l;
+            ViewBag.Products = repo.Light();
             return View();
         }
         public ActionResult Fans()
         {
-            var l = repo.Fan();
-            ViewBag.x = l;
+            ViewBag.Products = repo.Fan();
             return View();
         }
         public ActionResult Lamps()
         {
-            var l = repo.Lamp();
-            ViewBag.x = l;
+            ViewBag.Products = repo.Lamp();
             return View();
         }
         public ActionResult Irons()
         {
-            var l = repo.Iron();
-            ViewBag.x = l;
+            ViewBag.Products = repo.Iron();
             return View();
         }
     }
