@@ -12,9 +12,9 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
     {
         // GET: Admin
         private IStore repo;
-        public AdminController(IStore u)
+        public AdminController(IStore store)
         {
-            repo = u;
+            repo = store;
         }
         public ActionResult Index()
         {

@@ -11,9 +11,9 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
     {
         // GET: Customer
         private IStore repo;
-        public CustomerController(IStore u)
+        public CustomerController(IStore store)
         {
-            repo = u;
+            repo = store;
         }
         public ActionResult Index()
         {

@@ -9,9 +9,9 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Controllers
     public class HomeController : Controller
     {
         private IStore repo;
-        public HomeController(IStore s)
+        public HomeController(IStore store)
         {
-            repo = s;
+            repo = store;
         }
         public ActionResult Index()
         {

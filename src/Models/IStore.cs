@@ -19,6 +19,6 @@ namespace EAD_TERM_PROJECT_SECOND_EVALUATION.Models
         List<Product> Lamp();
         List<Product> Iron();
         List<Admin> admins();
-        List<Product> search(String n);
+        List<Product> search(string name);
     }
 }
